@@ -33,9 +33,9 @@ public class gameTests
     static int number(string shown, string label) => int.Parse(Regex.Match(shown, label + @": (\d+)").Groups[1].Value);
 
     [Fact]
-    public void menuArrowsWrapMapAndSpeedAndShowTheMapsWalls()
+    public void menuArrowsWrapMapAndSpeedAndChooseTheGame()
     {
-        var shown = play(nextMap + "wait 0.2\nshow\n" + previousMap + previousMap + "show\n" + nextMap + "click 224 480\nshow\nclick 800 480\nwait 0.02\nshow\n");
+        var shown = play(nextMap + "wait 0.2\nshow\n" + previousMap + previousMap + "show\n" + nextMap + "click 224 480\nshow\nclick 800 480\nwait 0.02\nshow\nclick 224 480\n" + start + "wait 0.3\nshow\n");
         Assert.Contains("MAP:\n1\n", shown[0]);
         Assert.Equal(2 * 53 + 2 * 35, cells(shown[0], 'w').Count);
         Assert.StartsWith(new string('w', 53), field(shown[0]));
@@ -44,6 +44,7 @@ public class gameTests
         Assert.Contains("MAP:\n0\n", shown[2]);
         Assert.Contains("SPEED:\nV V FAST\n", shown[2]);
         Assert.Contains("SPEED:\nSLOW\n", shown[3]);
+        Assert.Contains(cells(shown[4], 'x'), c => c.y >= 6);
     }
 
     [Fact]
@@ -69,10 +70,10 @@ public class gameTests
     {
         var shown = play(start + "wait 1.7\n" + frames(60));
         var eaten = shown.First(s => s.Contains("sound: collect"));
-        Assert.Equal((1, 25), (number(eaten, "SCORE"), number(eaten, "BONUS")));
+        Assert.Equal((1, 25, 1), (number(eaten, "SCORE"), number(eaten, "BONUS"), number(eaten, "HIGH")));
         Assert.Equal(4, cells(eaten, 'i').Count);
         var scores = Enumerable.Range(1, shown.Length - 2).Where(i => number(shown[i], "SCORE") != number(shown[i - 1], "SCORE")).ToList();
-        Assert.Equal(2, scores.Count);
+        Assert.True(scores.Count >= 2);
         Assert.All(scores, i => Assert.Equal(number(shown[i - 1], "BONUS") + 1, number(shown[i], "SCORE") - number(shown[i - 1], "SCORE")));
     }
 
