@@ -153,7 +153,6 @@ public class globals : MonoBehaviour
     }
     public void Update()
     {
-        var returnVal = true;
         // Recomputed every frame, so score always tracks maxLength.
         score = maxLength - 3;
         if (myScreen == "game")
@@ -165,12 +164,12 @@ public class globals : MonoBehaviour
                 isAvailable++;
                 // endGame runs as a coroutine, so the flag is cleared now to stop it starting
                 // again next frame.
-                if (endTheGame == returnVal)
+                if (endTheGame)
                 {
                     StartCoroutine_Auto(endGame());
                     endTheGame = false;
                 }
-                if (addItem == returnVal)
+                if (addItem)
                 {
                     // Random.Range with ints excludes the max, so x is -25..24 and y is -17..16.
                     tempObject = (GameObject)Instantiate(item, new Vector3(UnityBuiltins.parseInt(UnityEngine.Random.Range(-25, 25)), UnityBuiltins.parseInt(UnityEngine.Random.Range(-17, 17)), 0), Quaternion.identity);
@@ -244,7 +243,7 @@ public class globals : MonoBehaviour
             if (Input.GetButtonDown("Pause"))
             {
                 isPaused = !isPaused;
-                if (isPaused == returnVal)
+                if (isPaused)
                     audioManager.playSound = 4;
                 else
                     audioManager.playSound = 5;
