@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Boo.Lang.Runtime;
 using UnityScript.Lang;
 [Serializable]
 public class globals : MonoBehaviour
@@ -70,10 +69,10 @@ public class globals : MonoBehaviour
         // Makes sure all six per-map keys exist; highScore ends as map 5's value but loadLevel
         // overwrites it with the current map's.
         for (var i = 0; i < 6; i++)
-            if (PlayerPrefs.HasKey(RuntimeServices.op_Addition("highScore", i.ToString())))
-                highScore = PlayerPrefs.GetInt(RuntimeServices.op_Addition("highScore", i.ToString()));
+            if (PlayerPrefs.HasKey("highScore" + i.ToString()))
+                highScore = PlayerPrefs.GetInt("highScore" + i.ToString());
             else
-                PlayerPrefs.SetInt(RuntimeServices.op_Addition("highScore", i.ToString()), 0);
+                PlayerPrefs.SetInt("highScore" + i.ToString(), 0);
         myScreen = "menu";
         StartCoroutine_Auto(loadLevel(false));
     }
@@ -83,13 +82,13 @@ public class globals : MonoBehaviour
     /// </summary>
     public System.Collections.IEnumerator loadLevel(bool real)
     {
-        highScore = PlayerPrefs.GetInt(RuntimeServices.op_Addition("highScore", curMap.ToString()));
+        highScore = PlayerPrefs.GetInt("highScore" + curMap.ToString());
         // Raised for 0.1 s so existing walls see it and destroy themselves before the new set is
         // built.
         clearWalls = true;
         yield return new WaitForSeconds(0.1f);
         // Maps load as "map00".."map05"; D2 pads the index to two digits.
-        levelTex = (Texture2D)Resources.Load(RuntimeServices.op_Addition("map", curMap.ToString("D2")));
+        levelTex = (Texture2D)Resources.Load("map" + curMap.ToString("D2"));
         clearWalls = false;
         for (var i = 0; i < levelTex.height; i++)
             for (var j = 0; j < levelTex.width; j++)
@@ -145,7 +144,7 @@ public class globals : MonoBehaviour
         StartCoroutine_Auto(loadLevel(false));
         if (score > highScore)
         {
-            PlayerPrefs.SetInt(RuntimeServices.op_Addition("highScore", curMap.ToString()), score);
+            PlayerPrefs.SetInt("highScore" + curMap.ToString(), score);
             highScore = score;
         }
         PlayerPrefs.Save();
@@ -218,13 +217,13 @@ public class globals : MonoBehaviour
                     myid++;
                     tempObject = (GameObject)Instantiate(snakeCube, new Vector3(posn.x, posn.y, 0), Quaternion.identity);
                     // Cubes are named x1, x2, ... so the tail can be found by id.
-                    tempObject.name = RuntimeServices.op_Addition("x", (object)myid);
+                    tempObject.name = "x" + myid;
                     length++;
                     if (length > maxLength)
                     {
                         // Tail id is myid - maxLength; e.g. myid 10 with maxLength 3 removes x7,
                         // leaving x8..x10.
-                        Destroy(GameObject.Find(RuntimeServices.op_Addition("x", (myid - maxLength).ToString())));
+                        Destroy(GameObject.Find("x" + (myid - maxLength).ToString()));
                         length--;
                     }
                 }
@@ -315,7 +314,7 @@ public class globals : MonoBehaviour
                     curSpeed = 0;
             }
             GUI.skin.label.alignment = TextAnchor.MiddleCenter;
-            GUI.Label(new Rect(512, 1024, 1024, 128), RuntimeServices.op_Addition("HIGH SCORE:", highScore.ToString("D5")));
+            GUI.Label(new Rect(512, 1024, 1024, 128), "HIGH SCORE:" + highScore.ToString("D5"));
             if (GUI.Button(new Rect(512, 1280, 1024, 128), "CONTROLS"))
             {
                 audioManager.playSound = 1;
@@ -347,11 +346,11 @@ public class globals : MonoBehaviour
         else if (myScreen == "game")
         {
             GUI.skin.label.alignment = TextAnchor.UpperLeft;
-            GUI.Label(new Rect(16, 16, 600, 200), RuntimeServices.op_Addition("SCORE: ", (score + scoreOffset).ToString("D5")));
+            GUI.Label(new Rect(16, 16, 600, 200), "SCORE: " + (score + scoreOffset).ToString("D5"));
             GUI.skin.label.alignment = TextAnchor.UpperCenter;
-            GUI.Label(new Rect(0, 16, 2048, 200), RuntimeServices.op_Addition("BONUS: ", bonus.ToString("D2")));
+            GUI.Label(new Rect(0, 16, 2048, 200), "BONUS: " + bonus.ToString("D2"));
             GUI.skin.label.alignment = TextAnchor.UpperRight;
-            GUI.Label(new Rect(1400, 16, 600, 200), RuntimeServices.op_Addition("HIGH: ", highScore.ToString("D5")));
+            GUI.Label(new Rect(1400, 16, 600, 200), "HIGH: " + highScore.ToString("D5"));
         }
     }
 }
