@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityScript.Lang;
 [Serializable]
 public class globals : MonoBehaviour
 {
@@ -171,7 +170,7 @@ public class globals : MonoBehaviour
                 if (addItem)
                 {
                     // Random.Range with ints excludes the max, so x is -25..24 and y is -17..16.
-                    tempObject = (GameObject)Instantiate(item, new Vector3(UnityBuiltins.parseInt(UnityEngine.Random.Range(-25, 25)), UnityBuiltins.parseInt(UnityEngine.Random.Range(-17, 17)), 0), Quaternion.identity);
+                    tempObject = (GameObject)Instantiate(item, new Vector3(UnityEngine.Random.Range(-25, 25), UnityEngine.Random.Range(-17, 17), 0), Quaternion.identity);
                     tempObject.name = "item";
                     addItem = false;
                     // Restarting the counter keeps the new item hidden and non-scoring until two
