@@ -180,7 +180,7 @@ public class globals : MonoBehaviour
                 timeUntilSpawn -= Time.deltaTime;
                 // Loop-free catch-up: one step per frame at most, with leftover time carried into
                 // the next interval.
-                if (!(timeUntilSpawn >= 0))
+                if (timeUntilSpawn < 0)
                 {
                     timeUntilSpawn += speed;
                     // Direction is latched only on a step, so two quick turns between steps cannot
@@ -192,25 +192,25 @@ public class globals : MonoBehaviour
                     {
                         posn.y++;
                         // Wraps at the edges: y stays within -18..18 and x within -26..26.
-                        if (!(posn.y <= 18))
+                        if (posn.y > 18)
                             posn.y = -18;
                     }
                     else if (direction == "down")
                     {
                         posn.y--;
-                        if (!(posn.y >= -18))
+                        if (posn.y < -18)
                             posn.y = 18;
                     }
                     else if (direction == "left")
                     {
                         posn.x--;
-                        if (!(posn.x >= -26))
+                        if (posn.x < -26)
                             posn.x = 26;
                     }
                     else if (direction == "right")
                     {
                         posn.x++;
-                        if (!(posn.x <= 26))
+                        if (posn.x > 26)
                             posn.x = -26;
                     }
                     myid++;
@@ -228,13 +228,13 @@ public class globals : MonoBehaviour
                 }
                 // Checks compare with the committed direction, not nextDirection, to forbid a
                 // direct reversal.
-                if (!(Input.GetAxis("Vertical") <= 0.9f) && direction != "down")
+                if (Input.GetAxis("Vertical") > 0.9f && direction != "down")
                     nextDirection = "up";
-                if (!(Input.GetAxis("Vertical") >= -0.9f) && direction != "up")
+                if (Input.GetAxis("Vertical") < -0.9f && direction != "up")
                     nextDirection = "down";
-                if (!(Input.GetAxis("Horizontal") <= 0.9f) && direction != "left")
+                if (Input.GetAxis("Horizontal") > 0.9f && direction != "left")
                     nextDirection = "right";
-                if (!(Input.GetAxis("Horizontal") >= -0.9f) && direction != "right")
+                if (Input.GetAxis("Horizontal") < -0.9f && direction != "right")
                     nextDirection = "left";
             }
             // Checked outside the pause branch so unpausing stays possible.
