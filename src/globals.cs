@@ -13,7 +13,7 @@ public class globals : MonoBehaviour
     /// Counts unpaused game frames since the last spawn; items and cubes treat values above 1 as
     /// settled.
     /// </summary>
-    public static int isAvailable = 0;
+    public static int framesSinceNewItem = 0;
     public static bool endTheGame = false;
     public static string myScreen = "game";
     public static float speed = 1f;
@@ -159,7 +159,7 @@ public class globals : MonoBehaviour
                 highScore = score + scoreOffset;
             if (!isPaused)
             {
-                isAvailable++;
+                framesSinceNewItem++;
                 // endGame runs as a coroutine, so the flag is cleared now to stop it starting
                 // again next frame.
                 if (endTheGame)
@@ -175,7 +175,7 @@ public class globals : MonoBehaviour
                     addItem = false;
                     // Restarting the counter keeps the new item hidden and non-scoring until two
                     // frames pass.
-                    isAvailable = 0;
+                    framesSinceNewItem = 0;
                 }
                 timeUntilSpawn -= Time.deltaTime;
                 // Loop-free catch-up: one step per frame at most, with leftover time carried into

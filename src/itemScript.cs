@@ -15,7 +15,7 @@ public class itemScript : MonoBehaviour
         if (globals.myScreen != "game")
             Destroy(gameObject);
         // Visible once the spawn counter exceeds 1; before then only a first-frame item is hidden.
-        if (globals.isAvailable > 1)
+        if (globals.framesSinceNewItem > 1)
             renderer.enabled = true;
         else if (lifeTime < 2)
             renderer.enabled = false;

@@ -18,7 +18,7 @@ public class snakeCubeScript : MonoBehaviour
     {
         var colliderName = collision.collider.name;
         if (colliderName == "item")
-            if (globals.isAvailable > 1)
+            if (globals.framesSinceNewItem > 1)
             {
                 globals.maxLength++;
                 // Grows by 1 plus the remaining bonus, then restarts the bonus at 25 steps; e.g.
