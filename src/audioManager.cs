@@ -18,34 +18,32 @@ public class audioManager : MonoBehaviour
     }
     public void Update()
     {
-        // Read once so the branch and the reset act on the same value; any other value is left
-        // unplayed and not cleared.
-        var sound = playSound;
-        if (sound == 1)
+        // Any other value is left unplayed and not cleared.
+        if (playSound == 1)
         {
             audio.clip = click;
             audio.Play();
             playSound = 0;
         }
-        else if (sound == 2)
+        else if (playSound == 2)
         {
             audio.clip = collect;
             audio.Play();
             playSound = 0;
         }
-        else if (sound == 3)
+        else if (playSound == 3)
         {
             audio.clip = die;
             audio.Play();
             playSound = 0;
         }
-        else if (sound == 4)
+        else if (playSound == 4)
         {
             audio.clip = pause;
             audio.Play();
             playSound = 0;
         }
-        else if (sound == 5)
+        else if (playSound == 5)
         {
             audio.clip = unpause;
             audio.Play();
